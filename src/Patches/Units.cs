@@ -1,0 +1,28 @@
+using HarmonyLib;
+using Telretia.TrialsOfOdin.Config;
+
+namespace Telretia.TrialsOfOdin.Patches
+{
+    public static class Bosses
+    {
+        public const string Eikthyr = "$enemy_eikthyr";
+        public const string Elder = "$enemy_gdking";
+        public const string Bonemass = "$enemy_bonemass";
+        public const string Moder = "$enemy_moder";
+        public const string Yagluth = "$enemy_goblinking";
+    }
+
+    public static class EventNames
+    {
+        public const string Eikthyr = "army_eikthyr";
+        public const string Elder = "army_theelder";
+        public const string Bonemass = "army_bonemass";
+        public const string Moder = "army_moder";
+        public const string Yagluth = "army_goblin";
+        public const string Wolves = "wolves";
+        public const string Skeletons = "skeletons";
+        public const string Blobs = "blobs";
+        public const string Trolls = "foresttrolls";
+        public const string Surtlings = "surtlings";
+    }
+}
