@@ -48,9 +48,10 @@ public class PluginTests
             .Replace("ForcedPlayerCount = 1", "ForcedPlayerCount = two")
             .Replace("BaseDifficultyIncreaseFactor = 0.4", "BaseDifficultyIncreaseFactor = 0.5");
         File.WriteAllText(TrialsOfOdinPlugin.TrialsOfOdinConfig.ConfigFilePath, text);
+        var culture = Thread.CurrentThread.CurrentCulture;
         Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
-
         text = Load();
+        Thread.CurrentThread.CurrentCulture = culture;
 
         Assert.True(TrialsOfOdinConfig.IronMan.Value);
         Assert.False(TrialsOfOdinConfig.IronManLite.Value);
